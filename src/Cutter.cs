@@ -63,12 +63,12 @@ public class Cutter : MonoBehaviour
 		// A SoundOn value of 2 means muted and 1 means on; an unset key (0) keeps both icons and
 		// the volume as they are in the scene.
 		if (PlayerPrefs.GetInt ("SoundOn") == 2) {
-			Volumeoff.SetActive (true);
-			VolumeOn.SetActive (false);
-			AudioListener.volume = 0;
-		} else if (PlayerPrefs.GetInt ("SoundOn") == 1) {
 			Volumeoff.SetActive (false);
 			VolumeOn.SetActive (true);
+			AudioListener.volume = 0;
+		} else if (PlayerPrefs.GetInt ("SoundOn") == 1) {
+			Volumeoff.SetActive (true);
+			VolumeOn.SetActive (false);
 			AudioListener.volume = 1;
 		}
 		if (PlayerPrefs.GetInt ("ADSUNLOCK") != 1) {
@@ -434,8 +434,8 @@ public class Cutter : MonoBehaviour
 	public void SoundOn(){
 		PlayerPrefs.SetInt ("SoundOn", 1);
 		AudioListener.volume = 1;
-		// SoundOn switches VolumeOn off and Volumeoff on, which is the reverse of how Start shows
-		// the icons for the same state.
+		// SoundOn switches VolumeOn off and Volumeoff on, as Start shows the icons for the same
+		// state.
 		VolumeOn.SetActive (false);
 		Volumeoff.SetActive (true);
 	}

@@ -34,8 +34,8 @@ public class LevelSelection : MonoBehaviour
 
     private void Start()
     {
-        // At 12 the unlock button is hidden; a higher saved value leaves it shown.
-        if (PlayerPrefs.GetInt("LevelUnlocked") == 12)
+        // From 12 up every level is open, so the unlock button is hidden.
+        if (PlayerPrefs.GetInt("LevelUnlocked") >= 12)
         {
             UnlockLevelsBtn.SetActive(false);
         }

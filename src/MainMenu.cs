@@ -31,15 +31,15 @@ public class MainMenu : MonoBehaviour
         if (PlayerPrefs.GetInt("SoundOn") == 2)
         {
 
-            Volumeoff.SetActive(true);
-            VolumeOn.SetActive(false);
+            Volumeoff.SetActive(false);
+            VolumeOn.SetActive(true);
             AudioListener.volume = 0f;
         }
         else if (PlayerPrefs.GetInt("SoundOn") == 1)
         {
 
-            Volumeoff.SetActive(false);
-            VolumeOn.SetActive(true);
+            Volumeoff.SetActive(true);
+            VolumeOn.SetActive(false);
             AudioListener.volume = 1f;
         }
 
@@ -79,7 +79,7 @@ public class MainMenu : MonoBehaviour
 
     /// <summary>
     /// The icons swap so the visible button offers the opposite action; Start shows the same pair
-    /// the other way round.
+    /// for the saved state.
     /// </summary>
     public void SoundOn()
     {
