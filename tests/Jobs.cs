@@ -281,7 +281,9 @@ public class Jobs
         string o = Run(Level(2, "wait 10", "click Pause", "click Restart", "wait 1", "show"));
         Assert.Contains("TimeText: Time : 159", o);
         Assert.DoesNotContain("PausePanel", On(o));
-        Assert.Contains("scene LevelSelection", More("click Next", "show"));
+        o = More("click Pause", "click Next", "show");
+        Assert.Contains("scene LevelSelection", o);
+        Assert.StartsWith("timeScale 1,", Last(o, "timeScale"));
         o = Run(Level(2, "click MainMenu", "show"));
         Assert.Contains("ad: StartApp showAd", o);
         Assert.Contains("scene Main", o);
