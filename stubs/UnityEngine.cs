@@ -68,7 +68,7 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } }
     }
 
-    public struct Vector3 { public float x, y, z; }
+    public struct Vector3 { }
     public struct Quaternion { public float x, y, z, w; }
 
     public class Transform : Component
