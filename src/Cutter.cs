@@ -363,7 +363,7 @@ public class Cutter : MonoBehaviour
             TRactorNewAttach.SetActive(true);
             TractorGround1.SetActive(false);
             ButtonTrigger.SetActive(true);
-			Arrows [4].SetActive (false);
+			Arrows [6].SetActive (false);
 			LevelTractorTrigger.SetActive (true);
 			// The tractor attach advances the level's guidance to the next arrow trigger, so the
 			// old trigger is turned off.
@@ -377,7 +377,7 @@ public class Cutter : MonoBehaviour
             TRactorNewAttach.SetActive(true);
             TractorGround2.SetActive(false);
             ButtonTrigger.SetActive(true);
-			Arrows [4].SetActive (false);
+			Arrows [7].SetActive (false);
 			LevelCompleteTractor2.SetActive (true);
 			ArrowTriggers [9].SetActive (true);
 			ArrowTriggers [8].SetActive (false);

@@ -245,6 +245,7 @@ public class Jobs
         Assert.Contains("ArrowTriggers3", on);
         Assert.DoesNotContain("ArrowTriggers2", on);
         Assert.DoesNotContain("TractorGround1", on);
+        Assert.DoesNotContain("Arrows6", on);
     }
 
     [Fact]
