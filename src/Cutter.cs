@@ -21,15 +21,14 @@ public class Cutter : MonoBehaviour
 	public float time;
 	public Text TimeText;
 	/// <summary>
-	/// Steering-mode counter for ChangeControls, cycling 0 to 2; it is separate from the parameter
-	/// named i in Attach.
+	/// Steering-mode counter for ChangeControls, cycling 0 to 2.
 	/// </summary>
-	int i;
+	int SteeringMode;
 	void Awake()
 	{
-		i=0;
+		SteeringMode=0;
         // Every level starts on the default steering, with both wheel and accelerometer steering
-        // off, which matches the i = 0 state of ChangeControls.
+        // off, which matches the SteeringMode 0 state of ChangeControls.
         RCC_Settings.Instance.useSteeringWheelForSteering = false;
 
         RCC_Settings.Instance.useAccelerometerForSteering = false;
@@ -460,24 +459,24 @@ public class Cutter : MonoBehaviour
 		/// and 3 returns to the default and resets the counter to 0.
 		/// </summary>
 		public void ChangeControls(){
-		i++;
-		if (i == 1) {
+		SteeringMode++;
+		if (SteeringMode == 1) {
 
 			RCC_Settings.Instance.useSteeringWheelForSteering = true;
 			RCC_Settings.Instance.useAccelerometerForSteering = false;
 
 
-		} else if (i ==2) {
+		} else if (SteeringMode ==2) {
 
 			RCC_Settings.Instance.useSteeringWheelForSteering = false;
 			RCC_Settings.Instance.useAccelerometerForSteering = true;
 
 
-		} else if (i == 3) {
+		} else if (SteeringMode == 3) {
 
 			RCC_Settings.Instance.useSteeringWheelForSteering = false;
 			RCC_Settings.Instance.useAccelerometerForSteering = false;
-			i = 0;
+			SteeringMode = 0;
 
 		}
 	}
