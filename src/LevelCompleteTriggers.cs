@@ -25,7 +25,7 @@ public class LevelCompleteTriggers : MonoBehaviour
     /// Holds the level number captured before the animation so the later unlock writes the level
     /// that was played.
     /// </summary>
-    int myint;
+    int UnloadingLevel;
     public Animator Anim;
     public Animator AnimWheat;
     // Start is called before the first frame update
@@ -68,7 +68,7 @@ public class LevelCompleteTriggers : MonoBehaviour
         // DelayForAnim2, about 15 seconds later.
         if (PlayerPrefs.GetInt("LevelNumber") == 4 || PlayerPrefs.GetInt("LevelNumber")==13)
         {
-            myint = PlayerPrefs.GetInt("LevelNumber");
+            UnloadingLevel = PlayerPrefs.GetInt("LevelNumber");
             Tractor.transform.position = TractorTransform.transform.position;
             Tractor.transform.rotation = TractorTransform.transform.rotation;
             AnimWheat.SetTrigger("WheatUp");
@@ -273,8 +273,8 @@ public class LevelCompleteTriggers : MonoBehaviour
         Particles.SetActive(false);
         if (LevelNumber >= LevelToBe)
         {
-            // myint is always 4 or 13 here, since only those levels start this chain.
-            PlayerPrefs.SetInt("LevelUnlocked", myint);
+            // UnloadingLevel is always 4 or 13 here, since only those levels start this chain.
+            PlayerPrefs.SetInt("LevelUnlocked", UnloadingLevel);
         }
         if (PlayerPrefs.GetInt("ADSUNLOCK") != 1)
         {
