@@ -26,21 +26,21 @@ public class Farm2 : MonoBehaviour
 	void OnTriggerEnter(Collider other){
 		if (other.tag == "Rower" &&PlayerPrefs.GetInt("LevelNumber")==5) {
 			PlaneRow.SetActive (true);
-			LevelCompleteManager.i++;
-			// Disabling the collider makes each zone count once, so LevelCompleteManager.i rises
-			// by exactly one per zone.
+			LevelCompleteManager.Progress++;
+			// Disabling the collider makes each zone count once, so LevelCompleteManager.Progress
+			// rises by exactly one per zone.
 			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
 		} else if (other.tag == "SeedLine" &&PlayerPrefs.GetInt("LevelNumber")==9) {
 			PlaneRow.SetActive (false);
 			PlaneStraight.SetActive (true);
-			LevelCompleteManager.i++;
+			LevelCompleteManager.Progress++;
 			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
 		}
 		else if (other.tag == "SeedDrop" &&PlayerPrefs.GetInt("LevelNumber")==13) {
 			PlaneRow.SetActive (false);
 			PlaneStraight.SetActive (true);
 			PlaneSeed.SetActive (true);
-			LevelCompleteManager.i++;
+			LevelCompleteManager.Progress++;
 			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
 		}
 	}

@@ -32,20 +32,20 @@ public class FarmShapes : MonoBehaviour
 	void OnTriggerEnter(Collider other){
 		if (other.tag == "Rower" &&PlayerPrefs.GetInt("LevelNumber")==2) {
 			PlaneRow.SetActive (true);
-			LevelCompleteManager.i++;
+			LevelCompleteManager.Progress++;
 			// Disabling the collider stops repeat passes from counting the same zone again.
 			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
 		} else if (other.tag == "SeedLine" &&PlayerPrefs.GetInt("LevelNumber")==5) {
 			PlaneRow.SetActive (false);
 			PlaneStraight.SetActive (true);
-			LevelCompleteManager.i++;
+			LevelCompleteManager.Progress++;
 			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
 		}
 			else if (other.tag == "SeedDrop" &&PlayerPrefs.GetInt("LevelNumber")==7) {
 				PlaneRow.SetActive (false);
 				PlaneStraight.SetActive (true);
 				PlaneSeed.SetActive (true);
-				LevelCompleteManager.i++;
+				LevelCompleteManager.Progress++;
 			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
 			}
 	}

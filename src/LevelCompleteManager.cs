@@ -6,8 +6,8 @@ using StartApp;
 
 
 /// <summary>
-/// Shows the level-complete panel once the static counter i reaches 48 for the current level, plays
-/// one ad when ads were not bought off, and raises the saved unlock level.
+/// Shows the level-complete panel once the static counter Progress reaches 48 for the current
+/// level, plays one ad when ads were not bought off, and raises the saved unlock level.
 /// </summary>
 public class LevelCompleteManager : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class LevelCompleteManager : MonoBehaviour
     {
         // Statics outlive the scene, so both counters are reset here, or a reloaded level would
         // complete at once with the previous run's count.
-        i = 0;
+        Progress = 0;
         j = 0;
         // Read once at start; the comparison below uses these cached values, not what other
         // scripts write to PlayerPrefs later in the scene.
@@ -30,7 +30,7 @@ public class LevelCompleteManager : MonoBehaviour
     /// <summary>
     /// Written from outside this class; 48 is the completion threshold checked in Update.
     /// </summary>
-    public static int i=0;
+    public static int Progress=0;
     public static int j;
     public Slider Slider;
 
@@ -40,10 +40,10 @@ public class LevelCompleteManager : MonoBehaviour
     {
         // The slider mirrors the counter every frame, so its range must cover 0 to 48 to show full
         // progress.
-        Slider.value = i;
+        Slider.value = Progress;
         // Each branch handles one level number; levels not listed here still reach the disable
         // below, so this manager stops without showing the panel.
-        if (i>=48)
+        if (Progress>=48)
         {
             if (PlayerPrefs.GetInt("LevelNumber") == 2)
             {

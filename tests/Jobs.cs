@@ -311,7 +311,7 @@ public class Jobs
         string o = Run(Level(2, "enter FarmShapes SeedLine", "enter Farm2 Rower", "show"));
         Assert.Contains("Slider: 0", o);
         More("enter FarmShapes Rower", "enter FarmShapes Rower");
-        Assert.Equal(48, LevelCompleteManager.i);
+        Assert.Equal(48, LevelCompleteManager.Progress);
     }
 
     [Fact]
