@@ -285,7 +285,7 @@ public class Cutter : MonoBehaviour
 	}
 	/// <summary>
 	/// Attaches tool i: it swaps the tool shown on the ground for the hitched version and hides its
-	/// arrow and button. For i = 6, a level-specific goal trigger is also armed.
+	/// arrow and button. For i = 6 to 8, a level-specific goal trigger is also armed.
 	/// </summary>
 	public void Attach(int i){
 		if (i==1) {
